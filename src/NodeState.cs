@@ -1,0 +1,9 @@
+/// <summary>
+/// Search states of a pathfinding node.
+/// </summary>
+public enum NodeState
+{
+    Open,
+    Closed,
+    Untested
+}
