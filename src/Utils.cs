@@ -681,7 +681,9 @@ public class Utils : MonoBehaviour {
 			final = Rect(Utils.screenWidth/2 - newWidth/2,Utils.screenHeight/2 - newHeight/2,newWidth, newHeight);
 		}
 		else {
-
+			newWidth = Utils.screenWidth;
+			newHeight = newWidth * ((float)imagem.height / (float)imagem.width);
+			final = Rect(Utils.screenWidth/2 - newWidth/2,Utils.screenHeight/2 - newHeight/2,newWidth, newHeight);
 		}
 		
 		}
@@ -696,6 +698,10 @@ public class Utils : MonoBehaviour {
 		}
 		else{
 		if (aspectRatioTela < 1) {
+
+			newHeight = Utils.screenHeight;
+			newWidth = newHeight * ((float)imagem.width / (float)imagem.height);
+			final = Rect(Utils.screenWidth/2 - newWidth/2,Utils.screenHeight/2 - newHeight/2,newWidth, newHeight);
 
 		}
 		else{
