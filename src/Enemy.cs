@@ -60,7 +60,7 @@ public class Enemy : MonoBehaviour {
         if(collision.gameObject.tag == "Player")
         {
             Vector3 forceDir = collision.contacts[0].point - transform.position;
-            forceDir = -forceDir.normalized;
+            forceDir = forceDir.normalized;
             collision.gameObject.GetComponent<Rigidbody>().AddForce(forceDir * forceOnContact);
         }
     }
