@@ -1,6 +1,7 @@
 // The host's part, which the Unity player and the scene files would do: the scenes are built in
 // code with their inspector values, and the frame loop runs on commands typed one a line.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -171,7 +172,7 @@ public static class Program
     }
 
     // The inverse of GameManager's cell-to-world mapping.
-    static void Mark<T>(char[,] cells, MapGenerator map, System.Collections.Generic.List<T> found, char mark) where T : Component
+    static void Mark<T>(char[,] cells, MapGenerator map, List<T> found, char mark) where T : Component
     {
         foreach (T thing in found)
         {

@@ -87,8 +87,6 @@ namespace UnityEngine
                 woken = wake;
         }
 
-        internal override bool Gone => gone;
-
         // Takes part in the frame loop and gets messages.
         internal bool Live => woken && !destroyed && !gone && !template && activeSelf;
 

@@ -159,10 +159,11 @@ namespace UnityEngine
                 nearest = new Vector3(Math.Clamp(p.x, c.x - box.size.x / 2, c.x + box.size.x / 2), c.y,
                                       Math.Clamp(p.z, c.z - box.size.z / 2, c.z + box.size.z / 2));
             var d = new Vector3(p.x - nearest.x, 0, p.z - nearest.z);
-            if (d.magnitude < 1e-5f)
+            float distance = d.magnitude;
+            if (distance < 1e-5f)
                 d = new Vector3(p.x - c.x, 0, p.z - c.z);
             normal = d.magnitude < 1e-5f ? new Vector3(1, 0, 0) : d.normalized;
-            return new Vector3(p.x - nearest.x, 0, p.z - nearest.z).magnitude;
+            return distance;
         }
     }
 
