@@ -138,9 +138,8 @@ public class Utils : MonoBehaviour {
         string toReturn = string.Empty;
         string hs = string.Empty, ms = string.Empty, ss = string.Empty, mss = string.Empty;
         
-        // Convert.ToInt32 rounds to the nearest integer and sends halves to even. So 3.7 becomes 4
-        // and float_seconds becomes -0.3.
-        seconds = System.Convert.ToInt32(time);
+        // The cast drops the fraction. So 3.7 becomes 3 and float_seconds becomes 0.7.
+        seconds = (int)time;
         float_seconds = time - (float)seconds;
         
         // Worked example: 3725 gives 1 hour, 2 minutes and 5 seconds.
@@ -204,7 +203,7 @@ public class Utils : MonoBehaviour {
 	        
         }
         if (format == SimpleTimeFormat._00s) {
-	        // F0 rounds the whole seconds of the current minute and drops the hours and minutes.
+	        // F0 prints the whole seconds of the current minute and drops the hours and minutes.
 	        toReturn = double_seconds.ToString("F0") + "s";
 	        
         }
@@ -574,10 +573,10 @@ public class Utils : MonoBehaviour {
     /// Cria um retângulo com a melhor proporção possível para cobrir toda a tela do jogo sem cortar a imagem.
     /// </summary>
 	public static Rect RectTelaInteiraProporcionalSemCortar(Texture imagem){
-		// Uses the cropped area size. A null image leaves the image ratio at 0, and the size
-		// formulas below then read the null image.
+		// Uses the cropped area size. A null image keeps the area's ratio and so gets the whole
+		// area.
 		float aspectRatioTela = Utils.screenWidth / Utils.screenHeight;
-		float aspectRatioImagem = 0;
+		float aspectRatioImagem = aspectRatioTela;
 		if (imagem != null) {
 			aspectRatioImagem = (float)imagem.width / (float)imagem.height;
 		}
@@ -663,7 +662,7 @@ public class Utils : MonoBehaviour {
 		// Fills the area and lets the overflow fall outside it. The image is centred, so equal
 		// amounts are cut on both sides.
 		float aspectRatioTela = Utils.screenWidth / Utils.screenHeight;
-		float aspectRatioImagem = 0;
+		float aspectRatioImagem = aspectRatioTela;
 		if (imagem != null) {
 			aspectRatioImagem = (float)imagem.width / (float)imagem.height;
 		}

@@ -126,6 +126,9 @@ public class PartsTests
         rect = Utils.Rect(10, 10, 20, 30);
         Assert.Equal(70f, rect.x, 2);
         Assert.Equal(10f, rect.y, 2);
+        // With no image, both full-screen rects give the whole area.
+        Assert.Equal(Utils.Rect(0, 0, Utils.screenWidth, Utils.screenHeight), Utils.RectTelaInteiraProporcionalSemCortar(null));
+        Assert.Equal(Utils.Rect(0, 0, Utils.screenWidth, Utils.screenHeight), Utils.RectTelaInteiraProporcionalCortando(null));
 
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Assert.Equal("01h 02m 05.25s", Utils.SecondsToString(3725.25f, SimpleTimeFormat._00h_00m_00ms));
@@ -133,6 +136,7 @@ public class PartsTests
         Assert.Equal("02m 05.25s", Utils.SecondsToString(3725.25f, SimpleTimeFormat._00m_00ms));
         Assert.Equal("02m 05s", Utils.SecondsToString(3725.25f, SimpleTimeFormat._00m_00s));
         Assert.Equal("5s", Utils.SecondsToString(3725.25f, SimpleTimeFormat._00s));
+        Assert.Equal("00m 59.75s", Utils.SecondsToString(59.75f, SimpleTimeFormat._00m_00ms));
     }
 
     [Theory]
