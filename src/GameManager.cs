@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour {
                     {
                         // A cell (i, j) maps to its centre in world space by shifting half the map
                         // size and adding 0.5.
-                        moedinhas.Add((Moedas)Instantiate(moedaPrefab,
+                        moedinhas.Add(Instantiate(moedaPrefab,
                                   new Vector3(-(map.width / 2) + i + 0.5f,
                                               -4f,
                                               -(map.height / 2) + j + 0.5f),
@@ -144,11 +144,11 @@ public class GameManager : MonoBehaviour {
         for (int i = 0; i < (levelAtual - 2); ++i)
         {
             int indice = Random.Range(0, posicoesCanBe.Count);
-            Vector2 posicaoiLocal = new Vector2(posicoesCanBe[indice].x, posicoesCanBe[indice].y);
+            Vector2 posicaoLocal = posicoesCanBe[indice];
             Instantiate(enemyPrefab,
-                                  new Vector3(-(map.width / 2) + posicaoiLocal.x + 0.5f,
+                                  new Vector3(-(map.width / 2) + posicaoLocal.x + 0.5f,
                                               0f,
-                                              -(map.height / 2) + posicaoiLocal.y + 0.5f),
+                                              -(map.height / 2) + posicaoLocal.y + 0.5f),
                                   Quaternion.identity);
         }
     }
