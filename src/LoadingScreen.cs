@@ -204,9 +204,7 @@ public class LoadingScreen : MonoBehaviour
 	{
 		if (ocultarBarra) return;
 
-		float novoWidth = 0f;
-
-		novoWidth = Application.GetStreamProgressForLevel(qualCena) * rectFinalProgressBar.width;
+		float novoWidth = Application.GetStreamProgressForLevel(qualCena) * rectFinalProgressBar.width;
 		
 		if (progressBarBackground != null)
 		{
@@ -397,7 +395,6 @@ public class LoadingScreen : MonoBehaviour
 		// The bar is shown about 0.1 s before the load begins.
 		yield return new WaitForSeconds(0.1f);
 
-	    async = new AsyncOperation();
 	    async = SceneManager.LoadSceneAsync(
 	    	sceneToLoad);
 	    // Resumes only when the background load has finished.

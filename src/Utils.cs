@@ -140,7 +140,7 @@ public class Utils : MonoBehaviour {
         
         // The cast drops the fraction. So 3.7 becomes 3 and float_seconds becomes 0.7.
         seconds = (int)time;
-        float_seconds = time - (float)seconds;
+        float_seconds = time - seconds;
         
         // Worked example: 3725 gives 1 hour, 2 minutes and 5 seconds.
         hours = seconds / 3600;
